@@ -155,6 +155,15 @@ internal class BattleManager : MonoBehaviour
                     continue;
                 }
 
+                // A living player and a living enemy acting at the same time clash (相殺) instead of
+                // executing.
+                if (isSousai(timeline, task.time))
+                {
+                    ui.timelineUI.SousaiAsync(task);
+                    await task.action.OnSousai(args);
+                    continue;
+                }
+
                 ui.timelineUI.PickAsync(task); // タイムライン色変え
 
                 var targetEffect = task.target;

@@ -38,6 +38,7 @@ public class Enemy : Actor
         icon = param.image;
         img = param.image;
         comType = param.comType;
+        element = param.element;
         BaseExp = param.baseExp;
         // Must follow the stat assignments because reset derives battle values from status.
         battleStatus.reset(status);

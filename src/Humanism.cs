@@ -98,9 +98,9 @@ class Humanism : MagicScript
             }
             // Only tasks at or after args.task count, since flag turns on when the loop reaches
             // it.
-            if(flag && args.task.targetTeam.isMember(task.user) && !isInTasks(tasks_old_team_members, args.task.user))
+            if(flag && args.task.targetTeam.isMember(task.user) && !isInTasks(tasks_old_team_members, task.user))
             {
-                tasks_old_team_members.Add(args.task);
+                tasks_old_team_members.Add(task);
             }
         }
 

@@ -19,12 +19,12 @@ class Konoha : AttackScript
         foreach (Task task in args.timeline.tasks)
         {
             // Reflects opposing-team tasks at this time that target this user as an Enemy move, or
-            // any Allies-type move.
+            // any AllEnemies move on its whole team.
             if (task.time == args.task.time // タイミングが一緒かどうか
             && task.userTeam != args.task.userTeam
              )
             {
-                if ((task.action.targetType == TargetType.Enemy && task.target == args.task.user) || task.action.targetType == TargetType.Allies)
+                if ((task.action.targetType == TargetType.Enemy && task.target == args.task.user) || task.action.targetType == TargetType.AllEnemies)
                 {
                     Debug.Log($"{task.user.name} の {task.action.name} が跳ね返された！");
                     await args.ui.ShowLog($"{task.user.name} の {task.action.name} が跳ね返された！");

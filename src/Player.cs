@@ -21,6 +21,10 @@ public class Player : Actor
             //スキル追加
             skills.addAction(action);
         }
+        foreach (PlayerItem i in param.items)
+        {
+            items.addAction(i.Item.getInstance());
+        }
         status.Atk = param.atk;
         status.Dfn = param.dfn;
         status.Mdfn = param.mdfn;

@@ -34,7 +34,7 @@ class SutemiState : StateScript
         n++;
     }
     /// <summary>
-    /// Restores the stats but does not call RemState, so this state is not removed here.
+    /// Restores the stats and removes this state.
     /// </summary>
     public override async UniTask endTurn(StateArgs args)
     {
@@ -46,5 +46,6 @@ class SutemiState : StateScript
 
         await args.ui.ShowLog($"{args.target.name}のデバフ解除！Atk:{st.Atk} Dfn:{st.Dfn}");
         UnityEngine.Debug.Log($"{args.target.name}のデバフ解除！Atk:{st.Atk} Dfn:{st.Dfn}");
+        st.RemState(args.state);
     }
 }
