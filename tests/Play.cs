@@ -20,14 +20,16 @@ static class Play
 
     public static TeamData Team => Assets.Get<TeamData>("TeamData");
 
-    /// <summary>Lets what an earlier test left running end, then loads the scene.</summary>
-    public static void Start(string scene)
+    /// <summary>Lets what an earlier test left running end, then loads the scene with the given
+    /// players in TeamData (none: the battle takes the default player).</summary>
+    public static void Start(string scene, Team players = null)
     {
         Console.SetOut(Out = new StringWriter());
         Console.SetError(Err = new StringWriter());
         SceneManager.LoadScene("empty");
         Frames(400);
         Out.GetStringBuilder().Clear();
+        Team.players = players;
         SceneManager.LoadScene(scene);
         Frames(2);
     }
@@ -60,5 +62,5 @@ static class Play
 
     public static bool MenuOpen => GameObject.Find("UI/SelectAction")?.GetComponent<Canvas>().enabled == true;
 
-    public static void NoErrors() => Assert.Equal("", Err.ToString());
+    public static void NoErrors() => Assert.True(Err.ToString() == "", Err.ToString());
 }
