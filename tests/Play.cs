@@ -20,6 +20,8 @@ static class Play
 
     public static TeamData Team => Assets.Get<TeamData>("TeamData");
 
+    public static Player NewPlayer(int index) => new Player(PlayerData._List[index]);
+
     /// <summary>Lets what an earlier test left running end, then loads the scene with the given
     /// players in TeamData (none: the battle takes the default player).</summary>
     public static void Start(string scene, Team players = null)

@@ -136,7 +136,7 @@ public class SceneTests
     public void ThePlayerDownPlaysTheGameoverCueAndReturnsToTheMenu()
     {
         var players = new Team();
-        var player = new Player(PlayerData._List[0]);
+        var player = Play.NewPlayer(0);
         player.battleStatus.Hp = 1;
         players.addMember(player);
         Play.Start("batlescene", players);
@@ -152,6 +152,64 @@ public class SceneTests
         var log = Play.Out.ToString();
         Assert.Contains("play cue gameover", log);
         Assert.Contains("YOU LOSE", log);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void TheItemListShowsThePlayersItemsAndQueuesOne()
+    {
+        Play.Start("batlescene");
+        Play.Until(() => Play.MenuOpen);
+        var player = Play.Team.players.allMember[0];
+        Play.Press(KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
+        Assert.True(GameObject.Find("UI/SelectAction/Item").GetComponent<Canvas>().enabled);
+        var items = player.items.getList(ActionType.Item);
+        Assert.All(items, i => Assert.Contains($"Item{items.IndexOf(i) + 1}: {i.name}", Play.Out.ToString()));
+        var sp = player.battleStatus.Sp;
+        Play.Press(KeyCode.Return);
+        Play.Until(() => player.battleStatus.Sp != sp, 200);
+        Assert.Equal(sp - items[0].cost, player.battleStatus.Sp);
+        Assert.Contains($"label: {items[0].name}", Play.Out.ToString());
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void FiveChuStatesEndTheBattleAfterTheTurn()
+    {
+        var players = new Team();
+        var player = Play.NewPlayer(2);
+        for (var i = 0; i < 5; i++)
+        {
+            player.battleStatus.AddState(new State(player, StateList.getData("ChuState")));
+        }
+        players.addMember(player);
+        Play.Start("batlescene", players);
+        Play.Until(() =>
+        {
+            if (Play.MenuOpen)
+            {
+                Play.Press(KeyCode.Return, KeyCode.Return);
+            }
+            return Play.Out.ToString().Contains("おどってないよるをしらない！WIN！");
+        });
+        Play.Frames(200);
+        Assert.False(Play.MenuOpen);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AnEffectIsShownTurnsAndIsDestroyed()
+    {
+        Play.Start("batlescene");
+        Play.Until(() => Play.MenuOpen);
+        var action = AttackList.getData("Comb00").getInstance();
+        GameObject.Find("UI").GetComponent<UI>().ShowEffect((Play.Team.enemies.allMember[0], action));
+        var effect = GameObject.Find(action.effect.name + "(Clone)");
+        var angle = effect.transform.rotation.eulerAngles.z;
+        Play.Frames(1);
+        Assert.NotEqual(angle, effect.transform.rotation.eulerAngles.z);
+        Play.Frames(200);
+        Assert.True(effect == null);
         Play.NoErrors();
     }
 }

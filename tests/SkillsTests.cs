@@ -74,4 +74,79 @@ public class SkillsTests
         System.IO.File.WriteAllText("/tmp/skills_out.txt", Play.Out.ToString());
         Play.NoErrors();
     }
+
+    /// <summary>A running battle's UI, its player and an enemy, both at full HP with no states and
+    /// no criticals.</summary>
+    static (UI ui, Actor player, Actor enemy) Battle()
+    {
+        Play.Start("batlescene");
+        Play.Until(() => Play.MenuOpen);
+        var player = Play.Team.players.allMember[0];
+        var enemy = Play.Team.enemies.allMember[0];
+        foreach (var actor in new[] { player, enemy })
+        {
+            actor.battleStatus.states.Clear();
+            actor.battleStatus.Sat = 0;
+        }
+        return (GameObject.Find("UI").GetComponent<UI>(), player, enemy);
+    }
+
+    static int Hit(Actor user, Actor target, string attack, UI ui)
+    {
+        target.battleStatus.resetHp();
+        var task = new Task(AttackList.getData(attack).getInstance(), user, target, null, null);
+        var awaiter = target.damage(task, ui).GetAwaiter();
+        Play.Until(() => awaiter.IsCompleted);
+        return awaiter.GetResult();
+    }
+
+    [Fact]
+    public void Comb00CountsItsStatesAndAnotherActionBreaksTheCombo()
+    {
+        var (ui, player, enemy) = Battle();
+        var comb = AttackList.getData("Comb00").getInstance();
+        for (var i = 0; i < 2; i++)
+        {
+            enemy.battleStatus.resetHp();
+            Run(comb.exec(new ActionArgs(new Task(comb, player, enemy, null, null), new Timeline(), ui)));
+        }
+        Assert.Equal(2, player.battleStatus.states.Count(s => s.name == "Comb00State"));
+        Assert.Contains("2コンボだどん!", Play.Out.ToString());
+        Hit(player, enemy, "牽制打", ui);
+        Assert.Empty(player.battleStatus.states);
+        Assert.Contains("コンボが切れた！", Play.Out.ToString());
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void DualProtectHalvesTwoHitsThenEnds()
+    {
+        var (ui, player, enemy) = Battle();
+        var full = Hit(enemy, player, "敵通常攻撃", ui);
+        player.battleStatus.AddState(new State(player, StateList.getData("DualProtectState")));
+        Assert.Equal(full / 2, Hit(enemy, player, "敵通常攻撃", ui));
+        Assert.Equal(full / 2, Hit(enemy, player, "敵通常攻撃", ui));
+        Assert.Empty(player.battleStatus.states);
+        Assert.Equal(full, Hit(enemy, player, "敵通常攻撃", ui));
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void StellaHitsOnTheThirdTaskEndAndIsGone()
+    {
+        var (ui, player, enemy) = Battle();
+        var stella = MagicList.getData("ステラ").getInstance();
+        var task = new Task(stella, player, enemy, null, null);
+        Run(stella.exec(new ActionArgs(task, new Timeline(), ui)));
+        var state = enemy.battleStatus.states.Single();
+        var hp = enemy.battleStatus.Hp;
+        for (var n = 0; n < 3; n++)
+        {
+            Assert.Equal(hp, enemy.battleStatus.Hp);
+            Run(state.endTask(new StateArgs(state, enemy, new Timeline(), ui)));
+        }
+        Assert.True(enemy.battleStatus.Hp < hp);
+        Assert.Empty(enemy.battleStatus.states);
+        Play.NoErrors();
+    }
 }
