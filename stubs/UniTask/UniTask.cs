@@ -178,7 +178,20 @@ namespace Cysharp.Threading.Tasks.CompilerServices
         public TStateMachine StateMachine;
         public readonly System.Action MoveNext;
 
-        public StateMachineBox() => MoveNext = () => StateMachine.MoveNext();
+        StateMachineBox() => MoveNext = () => StateMachine.MoveNext();
+
+        /// <summary>The box is stored in the builder before the state machine is copied into it, so
+        /// the copy's builder holds it too.</summary>
+        internal static System.Action Get(ref object box, ref TStateMachine stateMachine)
+        {
+            if (box == null)
+            {
+                var b = new StateMachineBox<TStateMachine>();
+                box = b;
+                b.StateMachine = stateMachine;
+            }
+            return ((StateMachineBox<TStateMachine>)box).MoveNext;
+        }
     }
 
     public struct AsyncUniTaskMethodBuilder
@@ -211,13 +224,7 @@ namespace Cysharp.Threading.Tasks.CompilerServices
         System.Action Box<TStateMachine>(ref TStateMachine stateMachine) where TStateMachine : IAsyncStateMachine
         {
             promise ??= new Promise();
-            if (box == null)
-            {
-                var b = new StateMachineBox<TStateMachine>();
-                box = b;
-                b.StateMachine = stateMachine;
-            }
-            return ((StateMachineBox<TStateMachine>)box).MoveNext;
+            return StateMachineBox<TStateMachine>.Get(ref box, ref stateMachine);
         }
     }
 
@@ -261,13 +268,7 @@ namespace Cysharp.Threading.Tasks.CompilerServices
         System.Action Box<TStateMachine>(ref TStateMachine stateMachine) where TStateMachine : IAsyncStateMachine
         {
             promise ??= new Promise<T>();
-            if (box == null)
-            {
-                var b = new StateMachineBox<TStateMachine>();
-                box = b;
-                b.StateMachine = stateMachine;
-            }
-            return ((StateMachineBox<TStateMachine>)box).MoveNext;
+            return StateMachineBox<TStateMachine>.Get(ref box, ref stateMachine);
         }
     }
 }
