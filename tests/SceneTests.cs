@@ -83,6 +83,16 @@ public class SceneTests
         var times = rows.Select(r => r.GetTask().time).ToList();
         Assert.Equal(times.OrderByDescending(t => t), times);
         Assert.Equal(rows.Length - 1, rows.Count(r => r.transform.GetChild(5).GetComponent<Image>().enabled));
+        var timeline = GameObject.Find("UI/Timeline");
+        for (var i = 0; timeline.transform.childCount <= 9; i++)
+        {
+            Assert.True(i < 15);
+            Play.Press(KeyCode.Return, KeyCode.Return);
+            Play.Until(() => Play.MenuOpen);
+        }
+        var baseY = timeline.GetComponent<UITimeline>().baseY;
+        Play.Press(KeyCode.DownArrow);
+        Assert.True(timeline.GetComponent<UITimeline>().baseY > baseY);
         Play.NoErrors();
     }
 
@@ -140,15 +150,14 @@ public class SceneTests
         player.battleStatus.Hp = 1;
         players.addMember(player);
         Play.Start("batlescene", players);
-        Play.Until(() =>
+        // With no SP the player queues nothing, so every enemy attack lands.
+        player.battleStatus.Sp = 0;
+        foreach (var enemy in Play.Team.enemies.allMember)
         {
-            if (Play.MenuOpen)
-            {
-                // Comb00 costs 2, so the player's tasks leave times free for the enemies to hit.
-                Play.Press(KeyCode.Return, KeyCode.DownArrow, KeyCode.Return);
-            }
-            return GameObject.Find("SelectMenu") != null;
-        }, 200000);
+            enemy.skills.getList().Clear();
+            enemy.skills.addAction(AttackList.getData("敵通常攻撃").getInstance());
+        }
+        Play.Until(() => GameObject.Find("SelectMenu") != null, 100000);
         var log = Play.Out.ToString();
         Assert.Contains("play cue gameover", log);
         Assert.Contains("YOU LOSE", log);
