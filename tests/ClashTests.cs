@@ -12,11 +12,7 @@ public class ClashTests
     {
         Play.Start("batlescene");
         var player = Play.Team.players.allMember[0];
-        foreach (var enemy in Play.Team.enemies.allMember)
-        {
-            enemy.skills.getList().Clear();
-            enemy.skills.addAction(AttackList.getData("敵通常攻撃").getInstance());
-        }
+        Play.EnemiesOnlyAttack();
         for (var i = 0; firstAttack != null && i < player.skills.getList().Count; i++)
         {
             player.skills.getList()[i] = AttackList.getData(firstAttack).getInstance();

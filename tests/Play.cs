@@ -36,6 +36,16 @@ static class Play
         Frames(2);
     }
 
+    /// <summary>Before the enemies plan: each gets one skill, a plain attack on the player.</summary>
+    public static void EnemiesOnlyAttack()
+    {
+        foreach (var enemy in Team.enemies.allMember)
+        {
+            enemy.skills.getList().Clear();
+            enemy.skills.addAction(AttackList.getData("敵通常攻撃").getInstance());
+        }
+    }
+
     public static void Frames(int n)
     {
         for (var i = 0; i < n; i++)

@@ -152,11 +152,7 @@ public class SceneTests
         Play.Start("batlescene", players);
         // With no SP the player queues nothing, so every enemy attack lands.
         player.battleStatus.Sp = 0;
-        foreach (var enemy in Play.Team.enemies.allMember)
-        {
-            enemy.skills.getList().Clear();
-            enemy.skills.addAction(AttackList.getData("敵通常攻撃").getInstance());
-        }
+        Play.EnemiesOnlyAttack();
         Play.Until(() => GameObject.Find("SelectMenu") != null, 100000);
         var log = Play.Out.ToString();
         Assert.Contains("play cue gameover", log);
