@@ -90,6 +90,8 @@ public class SceneTests
             Play.Press(KeyCode.Return, KeyCode.Return);
             Play.Until(() => Play.MenuOpen);
         }
+        // Up first, so the view is off its lowest end before Down scrolls it.
+        Play.Press(KeyCode.UpArrow);
         var baseY = timeline.GetComponent<UITimeline>().baseY;
         Play.Press(KeyCode.DownArrow);
         Assert.True(timeline.GetComponent<UITimeline>().baseY > baseY);
