@@ -26,11 +26,13 @@ namespace UnityEngine
         public static void Load(string folder)
         {
             var loaded = new List<(Object asset, JsonElement data)>();
+            var types = Types();
             foreach (var file in Directory.GetFiles(folder, "*.json").OrderBy(f => f, StringComparer.Ordinal))
             {
                 foreach (var data in JsonDocument.Parse(File.ReadAllText(file)).RootElement.EnumerateArray())
                 {
-                    var type = FindType(data.GetProperty("type").GetString());
+                    var name = data.GetProperty("type").GetString();
+                    var type = types.FirstOrDefault(t => t.FullName == name) ?? types.First(t => t.Name == name && typeof(Object).IsAssignableFrom(t));
                     var asset = type == typeof(Texture2D)
                         ? new Texture2D(data.GetProperty("width").GetInt32(), data.GetProperty("height").GetInt32())
                         : (Object)Activator.CreateInstance(type, true);
@@ -52,7 +54,8 @@ namespace UnityEngine
         public static void Set(Object target, string field, object value) =>
             Serializer.Fields(target.GetType()).Single(f => f.Name == field).SetValue(target, value);
 
-        static Type FindType(string name)
+        /// <summary>The types of the game's assembly and the stand-ins, read once a load.</summary>
+        static Type[] Types()
         {
             try
             {
@@ -61,8 +64,7 @@ namespace UnityEngine
             catch (IOException)
             {
             }
-            var types = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).ToArray();
-            return types.FirstOrDefault(t => t.FullName == name) ?? types.First(t => t.Name == name && typeof(Object).IsAssignableFrom(t));
+            return AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes()).ToArray();
         }
     }
 
