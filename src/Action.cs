@@ -73,9 +73,12 @@ public abstract class Action
     /// </summary>
     protected ActionScript script { get; }
 
+    // One generator for every action, so the costs drawn in one tick differ.
+    static readonly System.Random random = new System.Random();
+
     public void setAdditionalCost()
     {
-        System.Random rnd = new System.Random();
+        System.Random rnd = random;
         // The upper bound is exclusive, so the value is 0 to maxAdditionalCost-1. If
         // maxAdditionalCost is below 0, Next throws.
         additionalCost = rnd.Next(0, maxAdditionalCost);

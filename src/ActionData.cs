@@ -28,7 +28,7 @@ public abstract class ActionData : ScriptableObject{
   /// </summary>
   protected T getScript<T>(string _className) where T : ActionScript {
     Debug.Log(Help + _className);
-    if(System.Type.GetType(_className).IsSubclassOf(typeof(T))){
+    if(System.Type.GetType(_className)?.IsSubclassOf(typeof(T)) == true){
       return (T)ScriptableObject.CreateInstance(System.Type.GetType(_className));  
     }else{
       throw new System.Exception("スクリプトの種類が違います(" + this.name + ")");

@@ -20,10 +20,11 @@ class Aigis : MagicScript
             {
                 // Swaps with the preceding entry, e.g. A, B, self becomes A, self, B; a task
                 // already first stays in place.
+                var time = args.timeline.tasks[index - 1].time;
                 args.timeline.tasks[index] = args.timeline.tasks[index - 1];
-                args.timeline.tasks[index].time = args.timeline.tasks[index - 1].time;
+                args.timeline.tasks[index].time = args.task.time;
                 args.timeline.tasks[index - 1] = args.task;
-                args.timeline.tasks[index - 1].time = args.task.time;
+                args.timeline.tasks[index - 1].time = time;
                 break;
             }
             index++;

@@ -8,6 +8,7 @@ public class AttackList : ScriptableObject{
   [SerializeField]
   List<AttackData> List;
   static List<AttackData> _List = new List<AttackData>();
+  static readonly System.Random random = new System.Random();
 
   void OnEnable() {
     _List = List;  
@@ -17,7 +18,7 @@ public class AttackList : ScriptableObject{
   /// Throws if the list is empty.
   /// </summary>
   public static AttackData getRandomData(){
-    var index = new System.Random().Next(_List.Count);
+    var index = random.Next(_List.Count);
     return _List[index];
   }
   

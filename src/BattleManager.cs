@@ -205,8 +205,7 @@ internal class BattleManager : MonoBehaviour
                 ui.UIfinishBattle();       // 戦闘終了時に敵の5体分身UIを削除（非アクティブに）
                 break;
             }
-            // Five or more ChuState entries on the player end the battle as a win, without the
-            // scene change the other endings do.
+            // Five or more ChuState entries on the player end the battle as a win.
             int ChuState = 0;
             foreach (State s in player.battleStatus.states)
             {
@@ -217,7 +216,9 @@ internal class BattleManager : MonoBehaviour
             }
             if (ChuState >= 5)
             {
-                Debug.Log("おどってないよるをしらない！WIN！");
+                await ui.ShowLog("おどってないよるをしらない！WIN！");
+                moveToScene();
+                ui.UIfinishBattle();       // 戦闘終了時に敵の5体分身UIを削除（非アクティブに）
                 break;
             }
 

@@ -9,6 +9,9 @@ using UnityEngine;
 /// </summary>
 public class COM
 {
+    // One generator for every pick, so a reroll made in the same tick draws anew.
+    static readonly System.Random random = new System.Random();
+
     public async UniTask<(Action, Actor)> selectAction(Enemy enemy, Team players, Team enemies)
     {
         // Synchronous logic behind an async signature so that it matches the awaited call.
@@ -51,7 +54,7 @@ public class COM
     {
         // A 70% chance to reroll a magic pick once; the reroll may pick magic again.
         var action = pattern11(args);
-        var rand = new System.Random();
+        var rand = random;
         if (action.Item1.type == ActionType.Magic && rand.Next(100) < 70)
         {
             action = pattern11(args);
@@ -63,7 +66,7 @@ public class COM
     (Action, Actor) pattern2(args args)
     {
         var action = pattern11(args);
-        var rand = new System.Random();
+        var rand = random;
         if (action.Item1.type == ActionType.Attack && rand.Next(100) < 70)
         {
             action = pattern11(args);
@@ -173,7 +176,7 @@ public class COM
     {
         var s = args.enemy.skills.getList();
         var list = new List<Action>();
-        var rand = new System.Random();
+        var rand = random;
 
         for (int i = 0; i < s.Count; i++)
         {

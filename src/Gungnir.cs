@@ -19,10 +19,11 @@ class Gungnir : MagicScript
             if (args.task == task && index > 0)
             {
                 // e.g. X, Y, self becomes X, self, Y.
+                var time = args.timeline.tasks[index - 1].time;
                 args.timeline.tasks[index] = args.timeline.tasks[index - 1];
-                args.timeline.tasks[index].time = args.timeline.tasks[index - 1].time;
+                args.timeline.tasks[index].time = args.task.time;
                 args.timeline.tasks[index - 1] = args.task;
-                args.timeline.tasks[index - 1].time = args.task.time;
+                args.timeline.tasks[index - 1].time = time;
                 break;
             }
             index++;

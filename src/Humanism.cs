@@ -121,7 +121,7 @@ class Humanism : MagicScript
             {
                 flag = true;
             }
-            if(flag && task.user == args.task.user)
+            if(flag && task != args.task && task.user == args.task.user)
             {
                 task_done = task;
             }
@@ -134,7 +134,7 @@ class Humanism : MagicScript
         }
         else
         {
-            time_diff = task_done.time - task_done.time;
+            time_diff = args.task.time - task_done.time;
         }
 
         //時間差がタイムラインの合計値より大きかった場合、ダメージ計算に移行

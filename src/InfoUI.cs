@@ -92,13 +92,14 @@ public class InfoUI : MonoBehaviour
         // 今のHPの割合を表すスプライトの初期状態
         float initialFillAmount = bar.fillAmount;  // 画像の初期状態（割合）
         float startTime = Time.time; // 変化の開始時間
+        // Kept here, since ChangeUIHPBar sets initialcurrentHPValue to the new HP right after this.
+        float startHPValue = initialcurrentHPValue;
         // 今のHPの割合を表すスプライトの状態を目的地までゆっくり変化させる処理
         while (Time.time - startTime < animationSpeed)
         {
             bar.fillAmount = Mathf.Lerp(initialFillAmount, targetHP, (Time.time - startTime) / animationSpeed);
-            // A fixed t of 0.001 keeps the number near its start value; only the final line sets
-            // the exact HP.
-            float hplerpValuesum = Mathf.Lerp(initialcurrentHPValue, currentHPValue, 0.001f);
+            // The number follows the bar from the start value toward the new HP.
+            float hplerpValuesum = Mathf.Lerp(startHPValue, currentHPValue, (Time.time - startTime) / animationSpeed);
             currentHPText.text = Mathf.Round(hplerpValuesum).ToString();
             yield return null;  // 次のフレームまで待機
         }

@@ -8,6 +8,7 @@ public class MagicList : ScriptableObject{
   [SerializeField]
   List<MagicData> List;
   static List<MagicData> _List = new List<MagicData>();
+  static readonly System.Random random = new System.Random();
 
   void OnEnable() {
     _List = List;  
@@ -17,7 +18,7 @@ public class MagicList : ScriptableObject{
   /// Throws if the list is empty.
   /// </summary>
   public static MagicData getRandomData(){
-    var index = new System.Random().Next(_List.Count);
+    var index = random.Next(_List.Count);
     return _List[index];
   }
   

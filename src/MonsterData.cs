@@ -7,6 +7,7 @@ using UnityEngine;
 public class MonsterData : ScriptableObject{
   public List<MonsterParam> List = new List<MonsterParam>();
   public static List<MonsterParam> _List;
+  static readonly System.Random random = new System.Random();
 
   void OnEnable() {
     _List = List;  
@@ -14,7 +15,7 @@ public class MonsterData : ScriptableObject{
 
   public static Enemy getRandomEnemy(){
     // Throws if the list is empty.
-    var index = new System.Random().Next(_List.Count);
+    var index = random.Next(_List.Count);
     return new Enemy(_List[index]); 
   }
 }

@@ -81,11 +81,11 @@ class Necessita : MagicScript
             {
                 flag = true;
             }
-            if (flag && args.task.targetTeam.isMember(args.task.user))
+            if (flag && args.task.userTeam.isMember(task.user))
             {
                 old_team_member = task;
             }
-            if (flag && args.task.targetTeam.isMember(args.task.user))
+            if (flag && args.task.targetTeam.isMember(task.user))
             {
                 old_opposite_team_member = task;
             }
@@ -130,7 +130,7 @@ class Necessita : MagicScript
         }
         else
         {
-            diff_team_member = now_task.time - now_task.time;
+            diff_team_member = args.task.time - now_task.time;
         }
 
         //足し合わせて、
@@ -143,7 +143,7 @@ class Necessita : MagicScript
         }
 
         //ダメージ計算 
-        await args.task.target.singleDamage(args.task, args.ui, 0, 0, 0, 0, ElementType.Nomal);
+        await args.task.target.singleDamage(args.task, args.ui, 0, 0, 0, args.task.action.factor + diff_team_member, ElementType.Nomal);
 
     }
 }

@@ -15,10 +15,11 @@ class Pinaka : MagicScript
                 if(count > 0)
                 {
                     // Swaps this task with the one before it so it acts one step earlier.
+                    var time = args.timeline.tasks[count - 1].time;
                     args.timeline.tasks[count] = args.timeline.tasks[count - 1];
-                    args.timeline.tasks[count].time = args.timeline.tasks[count - 1].time;
+                    args.timeline.tasks[count].time = args.task.time;
                     args.timeline.tasks[count - 1] = args.task;
-                    args.timeline.tasks[count - 1].time = args.task.time;
+                    args.timeline.tasks[count - 1].time = time;
                     break;
                 }
             }

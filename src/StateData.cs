@@ -13,7 +13,7 @@ public class StateData : ScriptableObject{
   /// </summary>
   protected T getScript<T>(string _className) where T : StateScript {
     Debug.Log(_className);
-    if(System.Type.GetType(_className).IsSubclassOf(typeof(T))){
+    if(System.Type.GetType(_className)?.IsSubclassOf(typeof(T)) == true){
       return (T)ScriptableObject.CreateInstance(System.Type.GetType(_className));  
     }else{
       throw new System.Exception("スクリプトの種類が違います(" + this.name + ")");

@@ -5,6 +5,7 @@ public class TeamData : ScriptableObject{
   public Team players;
   [System.NonSerialized]
   public Team enemies;
+  static readonly System.Random random = new System.Random();
 
   /// <summary>
   /// Builds a test battle: one default player if none exists, six random actions, and enemies whose
@@ -36,7 +37,7 @@ public class TeamData : ScriptableObject{
   Action getRandomAction(){
     ActionData a;
     // Even chance of choosing an attack or a magic.
-    var mode = new System.Random().Next(100) < 50 ? 0 : 1;
+    var mode = random.Next(100) < 50 ? 0 : 1;
     if(mode == 0){
       a = AttackList.getRandomData();
     }else{

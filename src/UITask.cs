@@ -122,7 +122,7 @@ class UITask : MonoBehaviour{
       canvas.sortingOrder = -Mathf.Abs(maxNumber - number);
     }else{
       canvas.overrideSorting = true;
-      canvas.sortingOrder = 0;
+      canvas.sortingOrder = picked ? 100 : 0;
       rtf.localPosition = new Vector2(fixX, y);
       rtf.localScale = new Vector2(fixScale, fixScale);
     }

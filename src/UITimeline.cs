@@ -43,7 +43,7 @@ public class UITimeline : MonoBehaviour {
     var list = new List<Task>(timeline.tasks.ToArray());
     // Orders other units' tasks by cost, highest first, with the player's tasks after them; tasks
     // ranked at or beyond max are shown hidden, while the player's own tasks are never hidden.
-    list.Sort((a, b) => a.user != player ? (b.user != player ? b.action.cost - a.action.cost : -1) : 1);
+    list.Sort((a, b) => a.user != player ? (b.user != player ? b.action.cost - a.action.cost : -1) : (b.user != player ? 1 : 0));
     for(int i = 0; i < timeline.tasks.Count; i++){
       var smallCost = this.max <= list.IndexOf(timeline.tasks[i]);
       if(timeline.tasks[i].user == player){

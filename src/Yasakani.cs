@@ -15,10 +15,11 @@ class Yasakani : MagicScript
                 if (count > 0)
                 {
                     // Moves this task one slot earlier by swapping it with its predecessor.
+                    var time = args.timeline.tasks[count - 1].time;
                     args.timeline.tasks[count] = args.timeline.tasks[count - 1];
-                    args.timeline.tasks[count].time = args.timeline.tasks[count - 1].time;
+                    args.timeline.tasks[count].time = args.task.time;
                     args.timeline.tasks[count - 1] = args.task;
-                    args.timeline.tasks[count - 1].time = args.task.time;
+                    args.timeline.tasks[count - 1].time = time;
                     break;
                 }
             }

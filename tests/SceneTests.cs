@@ -163,6 +163,22 @@ public class SceneTests
     }
 
     [Fact]
+    public void TheActingRowOfTheTimelineDrawsAboveTheOthers()
+    {
+        Play.Start("batlescene");
+        // With no SP the player queues nothing, and the enemies' rows act in turn.
+        Play.Team.players.allMember[0].battleStatus.Sp = 0;
+        Play.EnemiesOnlyAttack();
+        UITask Picked() => GameObject.Find("UI/Timeline")?.GetComponentsInChildren<UITask>().FirstOrDefault(r => r.GetComponent<Canvas>().sortingOrder == 100);
+        Play.Until(() => Picked() != null);
+        var row = Picked();
+        Play.Frames(2);
+        Assert.Equal(100, row.GetComponent<Canvas>().sortingOrder);
+        Play.Until(() => Play.MenuOpen || GameObject.Find("SelectMenu") != null, 100000);
+        Play.NoErrors();
+    }
+
+    [Fact]
     public void TheItemListShowsThePlayersItemsAndQueuesOne()
     {
         Play.Start("batlescene");
@@ -197,10 +213,9 @@ public class SceneTests
             {
                 Play.Press(KeyCode.Return, KeyCode.Return);
             }
-            return Play.Out.ToString().Contains("おどってないよるをしらない！WIN！");
+            return GameObject.Find("SelectMenu") != null;
         });
-        Play.Frames(200);
-        Assert.False(Play.MenuOpen);
+        Assert.Contains("おどってないよるをしらない！WIN！", Play.Out.ToString());
         Play.NoErrors();
     }
 

@@ -149,4 +149,59 @@ public class SkillsTests
         Assert.Empty(enemy.battleStatus.states);
         Play.NoErrors();
     }
+
+    /// <summary>A timeline of the magic's task at 10, an enemy task at 8 and the player's next task
+    /// at 4, run as the battle runs it.</summary>
+    static Timeline Gap(string magic, UI ui, Actor player, Actor enemy, out Task task)
+    {
+        var (players, enemies) = (Play.Team.players, Play.Team.enemies);
+        var timeline = new Timeline();
+        task = new Task(MagicList.getData(magic).getInstance(), player, enemy, players, enemies) { time = 10 };
+        timeline.addTask(task);
+        timeline.addTask(new Task(AttackList.getData("敵通常攻撃").getInstance(), enemy, player, enemies, players) { time = 8 });
+        timeline.addTask(new Task(AttackList.getData("牽制打").getInstance(), player, enemy, players, enemies) { time = 4 });
+        enemy.battleStatus.resetHp();
+        Run(task.action.exec(new ActionArgs(task, timeline, ui)));
+        return timeline;
+    }
+
+    [Fact]
+    public void HumanismAndNecessitaMeasureTheGapToTheUsersNextTask()
+    {
+        var (ui, player, enemy) = Battle();
+        // Enough HP that no hit below is cut off at 0.
+        enemy.status.Hp = 1000;
+        enemy.battleStatus.reset(enemy.status);
+        player.battleStatus.Sp = 0;
+        // The enemy's span (8 - 5) is within the player's gap (10 - 4): Humanism hits.
+        enemy.battleStatus.Sp = 5;
+        Gap("ヒューマニズム", ui, player, enemy, out _);
+        Assert.True(enemy.battleStatus.Hp < enemy.battleStatus.MaxHp);
+        enemy.battleStatus.Sp = 0;
+        Gap("ヒューマニズム", ui, player, enemy, out _);
+        Assert.Equal(enemy.battleStatus.MaxHp, enemy.battleStatus.Hp);
+
+        // Necessita adds the gap (6) less its team's last time against the other's (4 - 8).
+        Gap("ネチェシタ", ui, player, enemy, out var task);
+        var expected = (int)(Calc.calcDamage(player.battleStatus.Matk, enemy.battleStatus.Mdfn, player.status.Size, task.action.factor + 10)
+            * Calc.calcElement(task.element, enemy.element));
+        Assert.Equal(enemy.battleStatus.MaxHp - expected, enemy.battleStatus.Hp);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void PinakaMovesItsTaskAheadAndTheTimesStayInOrder()
+    {
+        var (ui, player, enemy) = Battle();
+        var (players, enemies) = (Play.Team.players, Play.Team.enemies);
+        var timeline = new Timeline();
+        var first = new Task(AttackList.getData("敵通常攻撃").getInstance(), enemy, player, enemies, players) { time = 8 };
+        var task = new Task(MagicList.getData("ピナーカ").getInstance(), player, enemy, players, enemies) { time = 5 };
+        timeline.addTask(first);
+        timeline.addTask(task);
+        Run(task.action.beforeExec(new ActionArgs(task, timeline, ui)));
+        Assert.Equal(new[] { task, first }, timeline.tasks);
+        Assert.Equal(new[] { 8, 5 }, timeline.tasks.Select(t => t.time));
+        Play.NoErrors();
+    }
 }
