@@ -152,7 +152,7 @@ public class SkillsTests
 
     /// <summary>A timeline of the magic's task at 10, an enemy task at 8 and the player's next task
     /// at 4, run as the battle runs it.</summary>
-    static Timeline Gap(string magic, UI ui, Actor player, Actor enemy, out Task task)
+    static void Gap(string magic, UI ui, Actor player, Actor enemy, out Task task)
     {
         var (players, enemies) = (Play.Team.players, Play.Team.enemies);
         var timeline = new Timeline();
@@ -162,7 +162,6 @@ public class SkillsTests
         timeline.addTask(new Task(AttackList.getData("牽制打").getInstance(), player, enemy, players, enemies) { time = 4 });
         enemy.battleStatus.resetHp();
         Run(task.action.exec(new ActionArgs(task, timeline, ui)));
-        return timeline;
     }
 
     [Fact]
