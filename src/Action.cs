@@ -78,10 +78,9 @@ public abstract class Action
 
     public void setAdditionalCost()
     {
-        System.Random rnd = random;
         // The upper bound is exclusive, so the value is 0 to maxAdditionalCost-1. If
         // maxAdditionalCost is below 0, Next throws.
-        additionalCost = rnd.Next(0, maxAdditionalCost);
+        additionalCost = random.Next(0, maxAdditionalCost);
     }
 
     /// <summary>

@@ -64,7 +64,6 @@ internal class BattleManager : MonoBehaviour
             // タスクのリストをセットする
             Timeline timeline = new Timeline();
 
-            var EList = enemies.getActiveMember();
             await ui.ShowActors(player, enemies);
 
             ui.timelineUI.ResetPosition();
@@ -134,8 +133,7 @@ internal class BattleManager : MonoBehaviour
             for (var i = 0; i < tasksList.Length; i++)
             {
                 var task = tasksList[i];
-                ActionArgs actionArgs = null;
-                actionArgs = new ActionArgs(task, timeline, ui);
+                ActionArgs actionArgs = new ActionArgs(task, timeline, ui);
                 await task.action.beforeExec(actionArgs);
             }
 
@@ -166,11 +164,9 @@ internal class BattleManager : MonoBehaviour
 
                 ui.timelineUI.PickAsync(task); // タイムライン色変え
 
-                var targetEffect = task.target;
-                var actionEffect = task.action;
-                if (actionEffect.effect)
+                if (task.action.effect)
                 {
-                    ui.ShowEffect((targetEffect, actionEffect));
+                    ui.ShowEffect((task.target, task.action));
                     
                 }
 
@@ -237,7 +233,7 @@ internal class BattleManager : MonoBehaviour
 
             foreach (var e in enemies.getActiveMember())
             {
-                ((Enemy)e).battleStatus.resetSp();
+                e.battleStatus.resetSp();
             }
 
 

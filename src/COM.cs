@@ -54,8 +54,7 @@ public class COM
     {
         // A 70% chance to reroll a magic pick once; the reroll may pick magic again.
         var action = pattern11(args);
-        var rand = random;
-        if (action.Item1.type == ActionType.Magic && rand.Next(100) < 70)
+        if (action.Item1.type == ActionType.Magic && random.Next(100) < 70)
         {
             action = pattern11(args);
         }
@@ -66,8 +65,7 @@ public class COM
     (Action, Actor) pattern2(args args)
     {
         var action = pattern11(args);
-        var rand = random;
-        if (action.Item1.type == ActionType.Attack && rand.Next(100) < 70)
+        if (action.Item1.type == ActionType.Attack && random.Next(100) < 70)
         {
             action = pattern11(args);
         }
@@ -176,7 +174,6 @@ public class COM
     {
         var s = args.enemy.skills.getList();
         var list = new List<Action>();
-        var rand = random;
 
         for (int i = 0; i < s.Count; i++)
         {
@@ -187,7 +184,7 @@ public class COM
         }
         // Next with a count of 0 returns 0, so an empty list fails on indexing, not here; callers
         // check SP against the cheapest cost first.
-        var rnd = rand.Next(list.Count);
+        var rnd = random.Next(list.Count);
         return (list[rnd], null);
     }
 }

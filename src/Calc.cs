@@ -7,7 +7,7 @@ public class Calc
     {
         // Computes (atk/dfn*50 + size*5)*factor/50 + 1, cut down to an int. Example: atk 100, dfn
         // 50, size 10, factor 50 gives 151. A dfn of 0 gives infinity or NaN.
-        return (int)(((float)atk/(float)dfn * 50 + (float)size * 5) * factor / 50 + 1);
+        return (int)(((float)atk/dfn * 50 + size * 5) * factor / 50 + 1);
     }
 
     /// <summary>

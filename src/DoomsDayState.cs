@@ -14,7 +14,7 @@ class DoomsDayState : StateScript
         if (n == 4)
         {
             await args.ui.ShowLog("DoomsDayの遅延効果発動！");
-            Magic sub = (Magic)MagicList.getData("DoomsDaySub").getInstance();
+            Action sub = MagicList.getData("DoomsDaySub").getInstance();
             // The sub-spell is cast as the state's original user against the same target.
             ActionArgs actionArgs = new ActionArgs(new Task(sub, args.state.user, args.target, null, null), args.timeline, args.ui);
             await sub.exec(actionArgs);

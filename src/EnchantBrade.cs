@@ -12,7 +12,7 @@ class EnchantBrade : AttackScript
         await args.ui.ShowLog("状態異常を力に技を放つ！");
         int count = 1 + args.task.user.battleStatus.states.Count;
         int power = args.task.action.factor * count;
-        await args.task.target.singleDamage(args.task, args.ui, 0, 0, 0, power); ;
+        await args.task.target.singleDamage(args.task, args.ui, 0, 0, 0, power);
 
         return;
     }

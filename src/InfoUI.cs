@@ -64,7 +64,7 @@ public class InfoUI : MonoBehaviour
         currentHPValue = currentHP;
         float maxValue = maxHP;
         // Stores the missing share, e.g. 30 of 40 HP gives 0.25, used as the x scale.
-        PerHP = 1 - (float)(currentHPValue / maxValue);
+        PerHP = 1 - currentHPValue / maxValue;
         // HPを変化させる
         targetHP = PerHP;
         // スプライトの変化を非同期で実行するためにコルーチンを開始

@@ -10,7 +10,6 @@ class ModeShrug : AttackScript
     public override async UniTask exec(ActionArgs args)
     {
         await args.ui.ShowLog("安定した一撃が迸る！");
-        var user=args.task.user;
         var target=args.task.target;
         await args.ui.damage( (target, 40) );
         target.battleStatus.Hp -= 40;

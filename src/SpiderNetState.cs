@@ -76,8 +76,7 @@ class SpiderNetState : StateScript
     /// </summary>
     public override async UniTask endTurn(StateArgs args)
     {
-        var ui = args.ui;
-        await ui.ShowLog("蜘蛛の糸が解除！");
+        await args.ui.ShowLog("蜘蛛の糸が解除！");
 
         BattleStatus st = args.target.battleStatus;
 

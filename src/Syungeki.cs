@@ -9,7 +9,7 @@ class Syungeki : AttackScript
     public override async UniTask exec(ActionArgs args)
     {
         await args.ui.ShowLog("神速の一撃が迸る！");
-        await args.task.target.singleDamage(args.task, args.ui); ;
+        await args.task.target.singleDamage(args.task, args.ui);
     }
 
 }

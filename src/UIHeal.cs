@@ -30,11 +30,10 @@ public class UIHeal : MonoBehaviour
         RectTransform rectTransform = gameObject.GetComponent<RectTransform>();
         if (enemies.isMember(actor))
         {
-            int y;
             // Uses the active-member index, so an enemy's heal spot moves as others fall; index 0
             // lands at x = -400, index 2 at x = 0.
-            y = enemies.getActiveMember().IndexOf(actor);
-            rectTransform.localPosition = new Vector3((y - 2) * 200, 300, 0);
+            int index = enemies.getActiveMember().IndexOf(actor);
+            rectTransform.localPosition = new Vector3((index - 2) * 200, 300, 0);
         }
         else
         {

@@ -13,7 +13,7 @@ class Yuisen : AttackScript
         var target = args.task.target;
 
         await args.ui.ShowLog("敵の防御を無視して攻撃する！");
-        await target.singleDamage(args.task, args.ui, 0, 1, 0, 0); ;
+        await target.singleDamage(args.task, args.ui, 0, 1, 0, 0);
     }
 
 }
