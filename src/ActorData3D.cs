@@ -12,20 +12,20 @@ public struct ActorData3D
         plane.name = actor.name;
         // Each plane gets its own copy of the material, so setting the texture does not change the
         // shared asset.
-        Material material1 = new Material(material);
-        material1.SetTexture("_BaseMap", img);
-        plane.GetComponent<Renderer>().material = material1;
-        go = actor;
-        gp = plane;
+        Material planeMaterial = new Material(material);
+        planeMaterial.SetTexture("_BaseMap", img);
+        plane.GetComponent<Renderer>().material = planeMaterial;
+        _actor = actor;
+        _plane = plane;
         // Records the position at construction time; later moves of the plane are not reflected
         // here.
-        v3 = plane.transform.position;
+        position = plane.transform.position;
     }
 
-    public readonly Actor actor => go;
-    readonly Actor go;
+    public readonly Actor actor => _actor;
+    readonly Actor _actor;
 
-    readonly public GameObject plane => gp;
-    readonly GameObject gp;
-    public Vector3 v3;
+    readonly public GameObject plane => _plane;
+    readonly GameObject _plane;
+    public Vector3 position;
 }

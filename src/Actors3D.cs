@@ -66,7 +66,7 @@ public class Actors3D : MonoBehaviour
             }
             obj.transform.localScale = new Vector3(scale, scale, scale);
             obj.transform.position = target_transform;
-            // The stored position v3 is taken after the height adjustment.
+            // The stored position is taken after the height adjustment.
             enemyData3D.Add(new ActorData3D(enemies.allMember[i], obj,
                                         members[i].img, MonsterMaterial));
         }
@@ -110,12 +110,12 @@ public class Actors3D : MonoBehaviour
         {
             if (enemyData.actor == actor)
             {
-                return enemyData.v3;
+                return enemyData.position;
             }
         }
         if (playerData3D.actor == actor)
         {
-            return playerData3D.v3;
+            return playerData3D.position;
         }
         // An actor that is not shown returns the origin.
         return Vector3.zero;

@@ -92,16 +92,16 @@ public class COM
         // time, the next 21%, and so on, with the last taking the rest.
         actionList.Sort((Action a, Action b) => { return a.cost - b.cost; });
 
-        var rnd = 0;
+        var index = 0;
         for (int j = 0; j < actionList.Count; j++)
         {
-            rnd = j;
+            index = j;
             if (rand.Next(100) < 70)
             {
                 break;
             }
         }
-        return (actionList[rnd], null);
+        return (actionList[index], null);
     }
 
     (Action, Actor) pattern4(args args)
@@ -120,16 +120,16 @@ public class COM
 
         actionList.Sort((Action a, Action b) => { return a.cost - b.cost; });
 
-        var rnd = 0;
+        var index = 0;
         for (int j = 0; j < actionList.Count; j++)
         {
-            rnd = j;
+            index = j;
             if (rand.Next(100) < 70)
             {
                 break;
             }
         }
-        return (actionList[rnd], null);
+        return (actionList[index], null);
     }
 
     (Action, Actor) pattern9(args args)
@@ -184,7 +184,7 @@ public class COM
         }
         // Next with a count of 0 returns 0, so an empty list fails on indexing, not here; callers
         // check SP against the cheapest cost first.
-        var rnd = random.Next(list.Count);
-        return (list[rnd], null);
+        var index = random.Next(list.Count);
+        return (list[index], null);
     }
 }

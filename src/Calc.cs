@@ -13,18 +13,18 @@ public class Calc
     /// <summary>
     /// 属性の計算
     /// </summary>
-    /// <param name="uesrElement"></param>
+    /// <param name="userElement"></param>
     /// <param name="targetElement"></param>
     /// <returns></returns>
-    public static double calcElement(ElementType uesrElement, ElementType targetElement)
+    public static double calcElement(ElementType userElement, ElementType targetElement)
     {
-        if (uesrElement == ElementType.Nomal || targetElement == ElementType.Nomal)
+        if (userElement == ElementType.Nomal || targetElement == ElementType.Nomal)
         {
             return 1.0f;
         }
         // Gives an exponent of -1, 0 or 1, so the multiplier is about 0.67, 1 or 1.5. The +4 keeps
         // the left side non-negative for small enum gaps.
-        double num = (((int)uesrElement - (int)targetElement + 4) % 3) - 1;
+        double num = (((int)userElement - (int)targetElement + 4) % 3) - 1;
 
         return System.Math.Pow(1.5, num);
     }

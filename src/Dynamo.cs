@@ -12,14 +12,14 @@ class Dynamo : MagicScript
     {
         await args.ui.ShowLog("ダイナモの効果によりタイムラインが書き換えられた！");
         List<int> targetList = new List<int>();
-        int index1 = 0;
+        int position = 0;
         foreach (Task task in args.timeline.tasks)
         {
             if (args.task.targetTeam.isMember(task.user))
             {
-                targetList.Add(index1);
+                targetList.Add(position);
             }
-            index1++;
+            position++;
         }
 
         System.Random rnd = new System.Random();
@@ -30,20 +30,20 @@ class Dynamo : MagicScript
             return;
         }
         int index = rnd.Next(targetList.Count);
-        int indexToIndex;
+        int partner;
         if (targetList.Count == 2)
         {
-            indexToIndex = ((index + 1) % 2);
+            partner = ((index + 1) % 2);
         }
         else
         {
             // Partner is index plus 1 to count−2, wrapped by the count; e.g. count 4, index 2,
             // offset 2 gives (2+2)%4 = 0.
-            indexToIndex = ((index + 1 + rnd.Next(targetList.Count - 2)) % targetList.Count);
+            partner = ((index + 1 + rnd.Next(targetList.Count - 2)) % targetList.Count);
         }
 
         var a = args.timeline.tasks[targetList[index]];
-        var b = args.timeline.tasks[targetList[indexToIndex]];
+        var b = args.timeline.tasks[targetList[partner]];
         int tmp1 = a.time;
         int tmp2 = b.time;
 
@@ -51,8 +51,8 @@ class Dynamo : MagicScript
         // takes the other's saved time.
         args.timeline.tasks[targetList[index]] = b;
         args.timeline.tasks[targetList[index]].time = tmp1;
-        args.timeline.tasks[targetList[indexToIndex]] = a;
-        args.timeline.tasks[targetList[indexToIndex]].time = tmp2;
+        args.timeline.tasks[targetList[partner]] = a;
+        args.timeline.tasks[targetList[partner]].time = tmp2;
     }
 
     public override async UniTask exec(ActionArgs args)

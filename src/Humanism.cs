@@ -54,19 +54,19 @@ class Humanism : MagicScript
             second = (first + 1 + rand.Next(index.Count - 2)) % index.Count;
         }
 
-        Task firstTimeline = args.timeline.tasks[index[first]];
-        Task secondTimeline = args.timeline.tasks[index[second]];
+        Task firstTask = args.timeline.tasks[index[first]];
+        Task secondTask = args.timeline.tasks[index[second]];
 
-        int firstTime = firstTimeline.time;
-        int secondTime = secondTimeline.time;
+        int firstTime = firstTask.time;
+        int secondTime = secondTask.time;
 
         //行動順を交換
-        args.timeline.tasks[index[first]] = secondTimeline;
+        args.timeline.tasks[index[first]] = secondTask;
         // The tasks trade slots but each slot keeps its old time, so the order changes while the
         // time values stay where they were.
         args.timeline.tasks[index[first]].time = firstTime;
 
-        args.timeline.tasks[index[second]] = firstTimeline;
+        args.timeline.tasks[index[second]] = firstTask;
         args.timeline.tasks[index[second]].time = secondTime;
 
     }

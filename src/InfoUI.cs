@@ -76,10 +76,10 @@ public class InfoUI : MonoBehaviour
     /// </summary>
     /// <param name="bar"></param>
     /// <returns></returns>
-    private IEnumerator AnimateUIHPBar(Image bar,bool firsttsak)
+    private IEnumerator AnimateUIHPBar(Image bar,bool firsttask)
     {
         // On the first task the number starts from the previous value instead of the new one.
-        if(!firsttsak)
+        if(!firsttask)
         {
             MaxHPUI.text = maxHPValue.ToString();
             currentHPText.text = currentHPValue.ToString();

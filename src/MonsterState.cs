@@ -40,8 +40,8 @@ class AtomicOneState : StateScript{
     var st = args.target.battleStatus;
     Debug.Log("I am... ");
     await args.ui.ShowLog("I am ...");
-    var a = args.state.task;
-    await a.target.singleDamage(a, args.ui, 0, 0, 0, 0, ElementType.Nomal);
+    var task = args.state.task;
+    await task.target.singleDamage(task, args.ui, 0, 0, 0, 0, ElementType.Nomal);
     st.RemState(args.state);
   }
 }

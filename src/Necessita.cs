@@ -46,18 +46,18 @@ class Necessita : MagicScript
             second = (first + 1 + rand.Next(index.Count - 2)) % index.Count;
         }
 
-        Task firstTimeline = args.timeline.tasks[index[first]];
-        Task secondTimeline = args.timeline.tasks[index[second]];
+        Task firstTask = args.timeline.tasks[index[first]];
+        Task secondTask = args.timeline.tasks[index[second]];
 
-        int firstTime = firstTimeline.time;
-        int secondTime = secondTimeline.time;
+        int firstTime = firstTask.time;
+        int secondTime = secondTask.time;
 
         //行動順を交換
-        args.timeline.tasks[index[first]] = secondTimeline;
+        args.timeline.tasks[index[first]] = secondTask;
         // Tasks swap slots while each slot keeps its previous time value.
         args.timeline.tasks[index[first]].time = firstTime;
 
-        args.timeline.tasks[index[second]] = firstTimeline;
+        args.timeline.tasks[index[second]] = firstTask;
         args.timeline.tasks[index[second]].time = secondTime;
 
     }

@@ -7,10 +7,10 @@ class SpiderNetState : StateScript
     /// <summary>
     /// Records which stat was doubled so endTurn undoes only that one.
     /// </summary>
-    private string s = "";
+    private string stat = "";
     private int n = 0;
 
-    int buff1;
+    int buff;
 
     public override async UniTask endTask(StateArgs args)
     {
@@ -21,48 +21,48 @@ class SpiderNetState : StateScript
             // Ties go to the first stat in the order Atk, Dfn, Matk, Mdfn.
             if (st.Atk == Mathf.Min(st.Atk, st.Dfn, st.Matk, st.Mdfn))
             {
-                s = "a";
+                stat = "a";
 
-                // Doubles the lowest stat; buff1 holds the amount added, equal to the original
+                // Doubles the lowest stat; buff holds the amount added, equal to the original
                 // value, for example 30 becoming 60.
-                buff1 = st.Atk;
+                buff = st.Atk;
 
-                st.Atk += buff1;
+                st.Atk += buff;
 
-                buff1 = st.Atk - buff1;
+                buff = st.Atk - buff;
 
                 Debug.Log($"Atk上昇: {st.Atk}");
             } else if (st.Dfn == Mathf.Min(st.Atk, st.Dfn, st.Matk, st.Mdfn))
             {
-                s = "d";
+                stat = "d";
 
-                buff1 = st.Dfn;
+                buff = st.Dfn;
 
-                st.Dfn += buff1;
+                st.Dfn += buff;
 
-                buff1 = st.Dfn - buff1;
+                buff = st.Dfn - buff;
 
                 Debug.Log($"Dfn上昇: {st.Dfn}");
             } else if (st.Matk == Mathf.Min(st.Atk, st.Dfn, st.Matk, st.Mdfn))
             {
-                s = "ma";
+                stat = "ma";
 
-                buff1 = st.Matk;
+                buff = st.Matk;
 
-                st.Matk += buff1;
+                st.Matk += buff;
 
-                buff1 = st.Matk - buff1;
+                buff = st.Matk - buff;
 
                 Debug.Log($"Matk上昇: {st.Matk}");
             } else if (st.Mdfn == Mathf.Min(st.Atk, st.Dfn, st.Matk, st.Mdfn))
             {
-                s = "md";
+                stat = "md";
 
-                buff1 = st.Mdfn;
+                buff = st.Mdfn;
 
-                st.Mdfn += buff1;
+                st.Mdfn += buff;
 
-                buff1 = st.Mdfn - buff1;
+                buff = st.Mdfn - buff;
 
                 Debug.Log($"Mdfn上昇: {st.Mdfn}");
             }
@@ -72,7 +72,7 @@ class SpiderNetState : StateScript
     }
 
     /// <summary>
-    /// If endTask never ran, s is empty and no stat is changed.
+    /// If endTask never ran, stat is empty and no stat is changed.
     /// </summary>
     public override async UniTask endTurn(StateArgs args)
     {
@@ -80,22 +80,22 @@ class SpiderNetState : StateScript
 
         BattleStatus st = args.target.battleStatus;
 
-        if (s == "a")
+        if (stat == "a")
         {
-            st.Atk -= buff1;
+            st.Atk -= buff;
         }
 
-        if (s == "d")
+        if (stat == "d")
         {
-            st.Dfn -= buff1;
+            st.Dfn -= buff;
         }
-        if (s == "ma")
+        if (stat == "ma")
         {
-            st.Matk -= buff1;
+            st.Matk -= buff;
         }
-        if (s == "md")
+        if (stat == "md")
         {
-            st.Mdfn -= buff1;
+            st.Mdfn -= buff;
         }
 
         await new UniTask();

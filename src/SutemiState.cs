@@ -7,8 +7,8 @@ class SutemiState : StateScript
     /// <summary>
     /// Hold the amounts actually removed, so the halving can be undone exactly.
     /// </summary>
-    private int adebuff = 0;
-    private int ddebuff = 0;
+    private int atkDebuff = 0;
+    private int dfnDebuff = 0;
     public override async UniTask endTask(StateArgs args)
     {
         await new UniTask();
@@ -16,17 +16,17 @@ class SutemiState : StateScript
         {
             BattleStatus st = args.target.battleStatus;
             // Halving truncates: Atk 51 loses 25 and leaves 26.
-            adebuff = (int)(st.Atk * 0.5f);
-            ddebuff = (int)(st.Dfn * 0.5f);
+            atkDebuff = (int)(st.Atk * 0.5f);
+            dfnDebuff = (int)(st.Dfn * 0.5f);
 
-            int bf1 = st.Atk;
-            int bf2 = st.Dfn;
+            int beforeAtk = st.Atk;
+            int beforeDfn = st.Dfn;
 
-            st.Atk -= adebuff;
-            st.Dfn -= ddebuff;
+            st.Atk -= atkDebuff;
+            st.Dfn -= dfnDebuff;
 
-            adebuff = bf1 - st.Atk;
-            ddebuff = bf2 - st.Dfn;
+            atkDebuff = beforeAtk - st.Atk;
+            dfnDebuff = beforeDfn - st.Dfn;
 
             await args.ui.ShowLog($"{args.state.name}にデバフ！Atk:{st.Atk} Dfn:{st.Dfn}");
             UnityEngine.Debug.Log($"{args.state.name}にデバフ！Atk:{st.Atk} Dfn:{st.Dfn}");
@@ -41,8 +41,8 @@ class SutemiState : StateScript
         await new UniTask();
         BattleStatus st = args.target.battleStatus;
 
-        st.Atk += adebuff;
-        st.Dfn += ddebuff;
+        st.Atk += atkDebuff;
+        st.Dfn += dfnDebuff;
 
         await args.ui.ShowLog($"{args.target.name}のデバフ解除！Atk:{st.Atk} Dfn:{st.Dfn}");
         UnityEngine.Debug.Log($"{args.target.name}のデバフ解除！Atk:{st.Atk} Dfn:{st.Dfn}");

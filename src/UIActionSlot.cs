@@ -74,9 +74,9 @@ public class UIActionSlot : MonoBehaviour
         }
     }
 
-    public void setActive(bool boolean)
+    public void setActive(bool active)
     {
-        canvas.enabled = boolean;
+        canvas.enabled = active;
     }
 
 

@@ -136,8 +136,8 @@ public class UISelectAction : MonoBehaviour
     public void selectButton()
     {
         currentbutton = EventSystem.current.currentSelectedGameObject;
-        UIActionButton ui = currentbutton.GetComponentInChildren<UIActionButton>();
-        action = ui.action;
+        UIActionButton button = currentbutton.GetComponentInChildren<UIActionButton>();
+        action = button.action;
         cost = action.cost;
         attack.setActive(false);
         magic.setActive(false);

@@ -43,26 +43,26 @@ public class UISelectTarget : MonoBehaviour
     {
 
         // C# % keeps the sign, so a negative index is wrapped back into 0..Count-1; with index -1
-        // and 3 enemies, size becomes 2.
-        var size = index % enemies.Count;
-        if (size < 0)
+        // and 3 enemies, cursor becomes 2.
+        var cursor = index % enemies.Count;
+        if (cursor < 0)
         {
-            size = enemies.Count + size;
+            cursor = enemies.Count + cursor;
         }
 
         // Left-to-right screen order of the five slots; indices that don't exist in a smaller
         // party are skipped, e.g. 3 enemies give 2, 0, 1.
-        int[] intarray = { 4, 2, 0, 1, 3 };
+        int[] screenOrder = { 4, 2, 0, 1, 3 };
         int i = 0;
         for (int j = 0; j < 5; j++)
         {
 
 
-            if (intarray[j] < enemies.Count)
+            if (screenOrder[j] < enemies.Count)
             {
-                if (size == i)
+                if (cursor == i)
                 {
-                    return intarray[j];
+                    return screenOrder[j];
                 }
                 i++;
 

@@ -52,13 +52,13 @@ class UITask : MonoBehaviour{
   }
 
   /// <summary>
-  /// maxNUmber is the row count including this one; it is stored as the last index so the bottom
+  /// maxNumber is the row count including this one; it is stored as the last index so the bottom
   /// curl can sort by distance from the end.
   /// </summary>
-  public void SetTask(Task task, int number, int maxNUmber, bool hide){
+  public void SetTask(Task task, int number, int maxNumber, bool hide){
     this.task = task;
     this.number = number;
-    this.maxNumber = maxNUmber - 1;
+    this.maxNumber = maxNumber - 1;
     // A hidden row shows no action name, only the cover image; PickAsync reveals it later.
     if(hide){
       tmp.SetText(""); 
